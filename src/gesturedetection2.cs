@@ -84,6 +84,7 @@ public class gesturedetection2 : MonoBehaviour {
 
 		comfortZoneVerticalSwipe = 30;
 		comfortZoneHorizontalSwipe = 150;
+		Main();
 
 	}
 
@@ -164,7 +165,7 @@ public class gesturedetection2 : MonoBehaviour {
 					if (   Mathf.Sign(touch.position.y-startPos.y)<0){
 						if(!moving) {
 							if(start.pos == 1  ||  start.npos == 97  ){
-							if(!eric.transform.GetComponent<Animation>().IsPlaying("slide")){
+							if(!eric.transform.GetComponent<Animation>().IsPlaying("Allosaurus_Hit02")){
 								moving=true;
 								GetComponent<AudioSource>().PlayOneShot(s);
 							// The bigc child is put back to its local origin before the slide clip
@@ -221,8 +222,7 @@ public class gesturedetection2 : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Main is not one of Unity's message methods, so these thresholds apply only if something
-	/// calls it; otherwise the Inspector values are used.
+	/// The swipe thresholds, set from Start: a move of 50 px or less is no swipe.
 	/// </summary>
 	public virtual void Main (   ) {
 		minSwipeDist = 50;
