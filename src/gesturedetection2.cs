@@ -184,9 +184,10 @@ public class gesturedetection2 : MonoBehaviour {
 				
 				
 
-				// A left swipe is allowed only from the middle or right lane (p of 0 or 1).
+				// A swipe counts as sideways when it moves more sideways than up or down. A left swipe is
+				// allowed only from the middle or right lane (p of 0 or 1).
 				if(p>=0)
-				if(   !(Mathf.Abs(touch.position.y - startPos.y ) >= comfortZoneHorizontalSwipe )   ) {
+				if(   !(Mathf.Abs(touch.position.y - startPos.y ) >= comfortZoneHorizontalSwipe )   &&   Mathf.Abs(touch.position.x - startPos.x ) > Mathf.Abs(touch.position.y - startPos.y )   ) {
 					if( swipeDist > minSwipeDistance) {
 						if (   Mathf.Sign(touch.position.x-startPos.x)<0){
 						if(!moving) {
@@ -200,7 +201,7 @@ public class gesturedetection2 : MonoBehaviour {
 
 				// A right swipe is allowed only from the left or middle lane (p of -1 or 0).
 				if(p<=0)
-				if(   !(Mathf.Abs(touch.position.y - startPos.y ) >= comfortZoneHorizontalSwipe )   ) {
+				if(   !(Mathf.Abs(touch.position.y - startPos.y ) >= comfortZoneHorizontalSwipe )   &&   Mathf.Abs(touch.position.x - startPos.x ) > Mathf.Abs(touch.position.y - startPos.y )   ) {
 					if( swipeDist > minSwipeDistance) {
 						if (   Mathf.Sign(touch.position.x-startPos.x)>0){
 							if(!moving) {

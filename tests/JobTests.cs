@@ -212,6 +212,7 @@ public class JobTests {
 		Assert.Equal("Allosaurus_Run", Clip(s));
 		s.Command("down");
 		Assert.Equal(0, s.swipe.bigc.localPosition.y);
+		Assert.Equal((0f, 0), (At(s).x, gesturedetection2.p));
 	}
 
 	[Fact]
