@@ -117,7 +117,7 @@ public class gesturedetection2 : MonoBehaviour {
 				// Position records where on the screen the swipe began. 
 				// that way we can more acuratly record how far they 
 				// actually swiped.
-				startPos = (Vector2)touch.position;
+				startPos = touch.position;
 
 				// The moving flag is reset only here, so a touch can fire one action at most;
 				// further motion in the same touch is ignored.
@@ -128,18 +128,6 @@ public class gesturedetection2 : MonoBehaviour {
 				
 				// Calculate the swipe distance in terms of pixels
 				float swipeDist = (touch.position-startPos).magnitude;
-				
-				
-
-
-				Vector2 endPos = touch.position;
-
-
-
-
-
-	
-				
 
 				// A swipe counts as vertical when it drifts less than the vertical comfort zone
 				// sideways and covers more than minSwipeDistance in total.
