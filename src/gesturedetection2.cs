@@ -30,9 +30,9 @@ public class gesturedetection2 : MonoBehaviour {
 	/// guards in Update keep p inside that range. The end point is also pushed forward by one frame
 	/// of run speed.
 	/// </summary>
-	public virtual void updateSwipe ( object right   ) {
+	public virtual void updateSwipe ( bool right   ) {
 
-		if (System.Convert.ToBoolean(right)) {
+		if (right) {
 			p++;
 			StartCoroutine(jumpObject(transform,transform.position,new Vector3(transform.position.x+3.5f,transform.position.y,transform.position.z+Time.deltaTime*start.speed),0.1f));
 
