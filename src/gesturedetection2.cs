@@ -34,11 +34,11 @@ public class gesturedetection2 : MonoBehaviour {
 
 		if (right) {
 			p++;
-			StartCoroutine(jumpObject(transform,transform.position,new Vector3(transform.position.x+3.5f,transform.position.y,transform.position.z+Time.deltaTime*start.speed),0.1f));
+			StartCoroutine(moveObject(transform,transform.position,new Vector3(transform.position.x+3.5f,transform.position.y,transform.position.z+Time.deltaTime*start.speed),0.1f));
 
 		} else {
 			p--;
-			StartCoroutine(jumpObject(transform,transform.position,new Vector3(transform.position.x-3.5f,transform.position.y,transform.position.z+Time.deltaTime*start.speed),0.1f));
+			StartCoroutine(moveObject(transform,transform.position,new Vector3(transform.position.x-3.5f,transform.position.y,transform.position.z+Time.deltaTime*start.speed),0.1f));
 
 		}
 
@@ -49,7 +49,7 @@ public class gesturedetection2 : MonoBehaviour {
 	/// factor each frame. With time 0.1 the rate is 10, so at 60 fps the move takes about six
 	/// frames.
 	/// </summary>
-	public virtual IEnumerator jumpObject ( Transform thisTransform ,   Vector3 startPos ,   Vector3 endPos ,   float time   ) {
+	public virtual IEnumerator moveObject ( Transform thisTransform ,   Vector3 startPos ,   Vector3 endPos ,   float time   ) {
 		float i = 0;
 
 		// This is very useful as if you want to alter the time
