@@ -84,7 +84,7 @@ public class gesturedetection2 : MonoBehaviour {
 
 		comfortZoneVerticalSwipe = 30;
 		comfortZoneHorizontalSwipe = 150;
-		Main();
+		setSwipeThresholds();
 
 	}
 
@@ -213,7 +213,7 @@ public class gesturedetection2 : MonoBehaviour {
 	/// <summary>
 	/// The swipe thresholds, set from Start: a move of 50 px or less is no swipe.
 	/// </summary>
-	public virtual void Main (   ) {
+	public virtual void setSwipeThresholds (   ) {
 		minSwipeDist = 50;
 		minSwipeTime = 0;
 		minSwipeDistance = 50;
